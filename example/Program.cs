@@ -23,7 +23,11 @@ var list = new QueueListModel();
 list.VpAcceptChanged += (sender, e) => Console.WriteLine($"VpAcceptChanged: accept {e.Accept}, {e.Items.Length} queue(s)");
 
 Run("load", done => list.LoadAsync(done));
+// A second list, as another view of the console shows it, loaded before the first one stops.
+var other = new QueueListModel();
+other.LoadAsync(null);
 Run("stop LPR1 and FTP1", done => list.AcceptJobs(Select("LPR1", "FTP1"), false, done));
+Console.WriteLine($"  second list, not reloaded: {string.Join(", ", other.Select(m => $"{m.VpName} [{m.IsJobAcceptText,1}]"))}");
 Run("accept LPR1", done => list.AcceptJobs(Select("LPR1"), true, done));
 Run("hold HOT1 and PCL1", done => list.ProcessJobs(Select("HOT1", "PCL1"), false, done));
 Run("process HOT1", done => list.ProcessJobs(Select("HOT1"), true, done));

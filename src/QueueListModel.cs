@@ -69,6 +69,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
         public QueueListModel() : base()
         {
             Logger.Debug("creating queue list", Array.Empty<object>());
+            ServerEventDispatcher.Register("queue", queueEventReceived);
         }
 
         #endregion

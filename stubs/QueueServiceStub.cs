@@ -1,5 +1,6 @@
 // Stand-in for the print service, the server that drives the printers and can't be had here.
-// It holds the input queues in memory, does the queue requests on them and answers at once.
+// It holds the input queues in memory, does the queue requests on them and answers at once, and
+// tells every console of a changed JobAccept or JobProcess by a "queue" event.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,13 +34,13 @@ namespace PrintServiceStub
 
         public void QueueAcceptJobs(PropArray queues, bool accept, Action<ServiceResult, PropArray> callback)
         {
-            PropArray failed = Apply(queues, queue => Set(queue, "JobAccept", accept));
+            PropArray failed = Apply(queues, queue => SetAndTell(queue, "JobAccept", accept));
             callback(failed == null ? ServiceResult.Success : ServiceResult.Failure, failed);
         }
 
         public void QueueProcessJobs(PropArray queues, bool process, Action<ServiceResult, PropArray> callback)
         {
-            PropArray failed = Apply(queues, queue => Set(queue, "JobProcess", process));
+            PropArray failed = Apply(queues, queue => SetAndTell(queue, "JobProcess", process));
             callback(failed == null ? ServiceResult.Success : ServiceResult.Failure, failed);
         }
 
@@ -83,6 +84,16 @@ namespace PrintServiceStub
             {
                 kv.val = val;
             }
+        }
+
+        /// <summary>
+        /// Sets key of the queue and tells every console of it by a "queue" event.
+        /// </summary>
+        private static void SetAndTell(PropDict queue, string key, object val)
+        {
+            Set(queue, key, val);
+            PropKeyValue[] args = { new PropKeyValue { key = "VpId", val = queue.Get<string>("VpName") }, new PropKeyValue { key = key, val = val } };
+            ServerEventDispatcher.Dispatch("queue", new ServerEventArgs { args = new PropDict { item = args } });
         }
     }
 }

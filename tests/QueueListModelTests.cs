@@ -265,5 +265,24 @@ namespace QueueModels.Tests
             Assert.Equal("The template could not be assigned.", errors.Trim());
             Assert.Equal(new[] { false, false }, results);
         }
+
+        [Fact]
+        public void QueueEventsUpdateEveryLoadedListWithoutAReload()
+        {
+            QueueListModel first = Loaded(new QueueServiceStub(Queue("A"), Queue("B")));
+            QueueListModel second = new QueueListModel();
+            second.LoadAsync(null);
+            bool reloaded = false;
+            second.ListReloaded += (s, e) => reloaded = true;
+
+            first.AcceptJobs(Select("A"), false, null);
+            first.ProcessJobs(Select("B"), false, null);
+            Assert.Equal(new[] { (false, true), (true, false) }, second.Select(m => (m.JobAccept, m.JobProcess)));
+            Assert.False(reloaded);
+
+            PropDict unknown = Dict(("VpId", "GONE"), ("JobAccept", true), ("JobProcess", true));
+            ServerEventDispatcher.Dispatch("queue", new ServerEventArgs { args = unknown });
+            Assert.Equal(new[] { (false, true), (true, false) }, second.Select(m => (m.JobAccept, m.JobProcess)));
+        }
     }
 }
