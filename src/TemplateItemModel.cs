@@ -15,8 +15,8 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
         #region TemplateId
 
         /// <summary>
-        /// The key order matters: "Name" sets this ID, and a later "TemplateId" key copies the
-        /// current name and ignores its own value.
+        /// The key order matters: "Name" sets this ID too, and a later "TemplateId" key sets its
+        /// own value.
         /// </summary>
         private string _templateId;
         public string TemplateId
@@ -27,8 +27,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
             }
             set
             {
-                // This stores _name and ignores value, so TemplateId always ends up equal to Name.
-                _templateId = _name;
+                _templateId = value;
                 OnPropertyChanged("TemplateId");
             }
         }

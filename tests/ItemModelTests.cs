@@ -59,12 +59,13 @@ namespace QueueModels.Tests
         [Fact]
         public void TemplateItemIsBuiltFromItsDictionary()
         {
-            var t = new TemplateItemModel(Dict(("TemplateId", "ignored"), ("Name", "T1"), ("Printers", "A;<X>;B"),
+            var t = new TemplateItemModel(Dict(("TemplateId", "ID0"), ("Name", "T1"), ("Printers", "A;<X>;B"),
                 ("Comment", "c"), ("Assigned", true)), JobTemplateType.AFP);
 
             Assert.Equal(("T1", "T1", "A;B", "c", true, true), (t.TemplateId, t.Name, t.Printers, t.Comment, t.Assigned, t.CanModify));
             Assert.Equal(("T1", "c", JobTemplateType.AFP), (t.DisplayName, t.DisplayComment, t.Type));
             Assert.Equal("T1", t.ToString());
+            Assert.Equal("ID7", new TemplateItemModel(Dict(("Name", "T1"), ("TemplateId", "ID7")), JobTemplateType.AFP).TemplateId);
 
             var empty = new TemplateItemModel(new PropDict(), JobTemplateType.AFP);
             Assert.Equal((null, "", JobTemplateType.None), (empty.Name, empty.DisplayName, empty.Type));
