@@ -68,7 +68,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
         /// </summary>
         public QueueListModel() : base()
         {
-            Logger.Debug("creating queue list", Array.Empty<object>());
+            Logger.Debug("creating queue list");
             ServerEventDispatcher.Register("queue", queueEventReceived);
         }
 
@@ -118,7 +118,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                 {
                     if (result.Length > 0)
                     {
-                        foreach (object dictObject in (object[])result.item)
+                        foreach (object dictObject in result.item)
                         {
                             QueueItemModel m = new QueueItemModel((PropDict)dictObject);
                             // UPD側キュー名称（<BLADE>など）は非表示に対応
@@ -183,7 +183,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                     else if (errArray != null && errArray.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        foreach (string queueName in (object[])errArray.item)
+                        foreach (string queueName in errArray.item)
                         {
                             sb.Append("\n").Append(queueName);
                         }
@@ -246,7 +246,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                     else if (array != null && array.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        foreach (string acceptFailVpName in (object[])array.item)
+                        foreach (string acceptFailVpName in array.item)
                         {
                             sb.Append(acceptFailVpName).Append("\n");
                         }
@@ -297,7 +297,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                     else if (array != null && array.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        foreach (string temp in (object[])array.item)
+                        foreach (string temp in array.item)
                         {
                             sb.Append(temp).Append("\n");
                         }
@@ -354,7 +354,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                     if (result != ServiceResult.Success && result == ServiceResult.Busy && array != null && array.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        foreach (string temp in (object[])array.item)
+                        foreach (string temp in array.item)
                         {
                             sb.Append(temp).Append("\n");
                         }
@@ -385,7 +385,7 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                         if ((errArray != null) && (errArray.Length > 0))
                         {
                             StringBuilder sb = new StringBuilder();
-                            foreach (string queueName in (object[])errArray.item)
+                            foreach (string queueName in errArray.item)
                             {
                                 sb.Append("\n").Append(queueName);
                             }
