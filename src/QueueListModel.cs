@@ -134,10 +134,9 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                             }
 
                             Add(m);
-                            string name = m.VpName;
-                            if (name.Contains(_newQueueString))
+                            if (m.VpName.Contains(_newQueueString))
                             {
-                                NewQueueNames.Add(name);
+                                NewQueueNames.Add(m.VpName);
                             }
                         }
                     }
@@ -250,19 +249,16 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                         {
                             sb.Append(acceptFailVpName).Append("\n");
                         }
-                        string acceptFailVpNames = sb.ToString();
-                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_accept", acceptFailVpNames);
+                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_accept", sb.ToString());
                     }
                     else
                     {
                         StringBuilder sb = new StringBuilder();
                         for (int i = 0; i < items.Length; i++)
                         {
-                            PropDict dict = items.Get<PropDict>(i);
-                            sb.Append(dict.Get<string>("VpId")).Append("\n");
+                            sb.Append(items.Get<PropDict>(i).Get<string>("VpId")).Append("\n");
                         }
-                        string acceptFailVpNames = sb.ToString();
-                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_accept", acceptFailVpNames);
+                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_accept", sb.ToString());
                     }
                     // completed is passed to the reload, so its value reflects the reload and not
                     // the accept request.
@@ -297,23 +293,20 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                     else if (array != null && array.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        foreach (string temp in array.item)
+                        foreach (string failVpName in array.item)
                         {
-                            sb.Append(temp).Append("\n");
+                            sb.Append(failVpName).Append("\n");
                         }
-                        string failVpNames = sb.ToString();
-                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_maintnanceStart", failVpNames);
+                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_maintnanceStart", sb.ToString());
                     }
                     else
                     {
                         StringBuilder sb = new StringBuilder();
                         for (int i = 0; i < items.Length; i++)
                         {
-                            PropDict dict = items.Get<PropDict>(i);
-                            sb.Append(dict.Get<string>("VpId")).Append("\n");
+                            sb.Append(items.Get<PropDict>(i).Get<string>("VpId")).Append("\n");
                         }
-                        string failVpNames = sb.ToString();
-                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_maintnanceStart", failVpNames);
+                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_maintnanceStart", sb.ToString());
                     }
                     this.LoadAsync(completed);
                 });
@@ -354,12 +347,11 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
                     if (result != ServiceResult.Success && result == ServiceResult.Busy && array != null && array.Length > 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        foreach (string temp in array.item)
+                        foreach (string failVpName in array.item)
                         {
-                            sb.Append(temp).Append("\n");
+                            sb.Append(failVpName).Append("\n");
                         }
-                        string busyVpNames = sb.ToString();
-                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_process", busyVpNames);
+                        AsyncMessage.ShowErrorMessage(null, "vpManager_fail_process", sb.ToString());
                     }
                     this.LoadAsync(completed);
                 });
