@@ -266,23 +266,23 @@ namespace CALTAVIA.PPSP.Framework.Queue.Models
         /// </summary>
         public string GetCurrentLocaleComment(PropDict dict, string orgComment)
         {
-            string localeName = orgComment;
+            string localeComment = orgComment;
             if ("ja-JP".Equals(AppSettings.Current.CurrentLocale))
             {
                 if (dict.Contains("CommentJP") && !string.Empty.Equals(dict.Get<string>("CommentJP")))
                 {
-                    localeName = dict.Get<string>("CommentJP");
+                    localeComment = dict.Get<string>("CommentJP");
                 }
             }
             else
             {
                 if (dict.Contains("CommentEN") && !string.Empty.Equals(dict.Get<string>("CommentEN")))
                 {
-                    localeName = dict.Get<string>("CommentEN");
+                    localeComment = dict.Get<string>("CommentEN");
                 }
             }
 
-            return localeName;
+            return localeComment;
         }
         #endregion
     }
